@@ -1,0 +1,8 @@
+public enum MachineButtonState
+{
+    None,
+    Off,
+    On,
+    Blink,
+    Strobo
+}

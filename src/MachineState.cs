@@ -1,0 +1,25 @@
+public enum MachineState
+{
+    None,
+    NoCash,
+    WaitingPlay,
+    BigCelebration,
+    MediumCelebration,
+    NudgeLost,
+    Rotating,
+    InitializeNudges,
+    RotatingNudges,
+    RotatingNudgeDisc,
+    CashOptions,
+    PreCollect,
+    Collecting,
+    GambleWon,
+    GambleLost,
+    NudgeOptions,
+    WinnerOptions,
+    Nudges,
+    Winners,
+    RotatingWinner,
+    Finishing,
+    Finished
+}

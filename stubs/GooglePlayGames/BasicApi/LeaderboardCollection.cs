@@ -1,0 +1,8 @@
+// Stand-in for Google Play Games' LeaderboardCollection.
+namespace GooglePlayGames.BasicApi
+{
+    public enum LeaderboardCollection
+    {
+        Public
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Google Play Games' LeaderboardTimeSpan.
+namespace GooglePlayGames.BasicApi
+{
+    public enum LeaderboardTimeSpan
+    {
+        Daily,
+        AllTime
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for TextMeshPro's TextAlignmentOptions.
+namespace TMPro
+{
+    public enum TextAlignmentOptions
+    {
+        Center
+    }
+}

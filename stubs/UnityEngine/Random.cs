@@ -1,0 +1,29 @@
+// Stand-in for Unity's Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random random = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            random = new System.Random(seed);
+        }
+
+        /// <summary>
+        /// The upper bound is left out.
+        /// </summary>
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            return random.Next(minInclusive, maxExclusive);
+        }
+
+        /// <summary>
+        /// The upper bound is kept.
+        /// </summary>
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            return minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's Space.
+namespace UnityEngine
+{
+    public enum Space
+    {
+        Self
+    }
+}

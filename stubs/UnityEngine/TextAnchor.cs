@@ -1,0 +1,8 @@
+// Stand-in for Unity's TextAnchor.
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        MiddleCenter
+    }
+}
