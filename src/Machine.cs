@@ -322,9 +322,7 @@ public class Machine : MonoBehaviour
                             state = MachineState.BigCelebration;
                             jackpotSound.Play();
                             effectTimer = 180;
-                            // The jackpot pays category.cash. The non-jackpot branch leaves
-                            // toCollect untouched, so the figure it shows is whatever the previous
-                            // payout left there.
+                            // The jackpot pays category.cash.
                             toCollect = category.cash;
                             infoTitle.text = "JACKPOT";
                             infoCollectText.text = string.Empty + toCollect;
@@ -345,6 +343,7 @@ public class Machine : MonoBehaviour
                             optionLoopSound.pitch = 1 + ((float)priceCategoryIndex / 5f);
                             optionLoopSound.Play();
                             canHold = false;
+                            toCollect = category.cash;
                             infoTitle.text = "YOU WIN";
                             infoCollectText.text = string.Empty + toCollect;
                         }
@@ -373,11 +372,10 @@ public class Machine : MonoBehaviour
                             finishTimer = 90;
                             if (PlayGamesPlatform.Instance.IsAuthenticated())
                             {
-                                Social.ReportScore(score, "LEADERBOARD_ID_PLACEHOLDER", ScoreSubmitted);
-                                // This is set after ReportScore in case the callback fires
-                                // synchronously. If it did, the flag would be cleared again and
-                                // Finishing would wait forever.
+                                // This is cleared before ReportScore, since the callback may fire
+                                // synchronously and set it.
                                 scoreSubmitted = false;
+                                Social.ReportScore(score, "YOUR_LEADERBOARD_ID", ScoreSubmitted);
                             }
                             else
                             {

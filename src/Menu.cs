@@ -20,7 +20,9 @@ public class Menu : MonoBehaviour
     private void Start()
     {
         // Signed-in players see the info tab before their first game and the scores after it.
-        // Signed-out players get info only, with the score tab hidden.
+        // Signed-out players get info only, with the score tab hidden and the Google Play button
+        // shown.
+        googlePlayButton.SetActive(!Social.localUser.authenticated);
         if (Social.localUser.authenticated)
         {
             if (Global.GamesPlayed == 0)
@@ -40,6 +42,14 @@ public class Menu : MonoBehaviour
 
     public void GooglePlayButton()
     {
+        // A failed sign-in leaves the menu as it was.
+        Social.localUser.Authenticate((success, message) =>
+        {
+            if (!success) return;
+            scoreTab.gameObject.SetActive(true);
+            ScoreButton();
+            googlePlayButton.SetActive(false);
+        });
     }
 
     public void PlayButton()
