@@ -9,16 +9,11 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The host's part that Unity's player plays: loads the scenes, runs the frames, passes a button
-/// press to its handler and prints the screen.
+/// The host's part that Unity's player plays: loads the scenes (Scenes.Build on sceneLoaded), runs
+/// the frames, passes a button press to its handler and prints the screen.
 /// </summary>
 public static class Host
 {
-    static Host()
-    {
-        SceneManager.sceneLoaded += Scenes.Build;
-    }
-
     public static void Load(string scene)
     {
         SceneManager.LoadScene(scene);

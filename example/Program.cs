@@ -1,6 +1,7 @@
 using System;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// dotnet run --project example -- [--player NAME] [--screen WIDTHxHEIGHT] [SCENE]
@@ -19,6 +20,7 @@ public static class Program
         }
         var widthHeight = size.Split('x');
         Screen.SetResolution(int.Parse(widthHeight[0]), int.Parse(widthHeight[1]), true);
+        SceneManager.sceneLoaded += Scenes.Build;
         Host.Load(scene);
         Console.Write(Host.Print());
         string line;
