@@ -36,9 +36,12 @@ namespace UnityEngine
             return (T)map[original];
         }
 
+        /// <summary>
+        /// Takes effect at the end of the frame; only GameObjects are destroyed here.
+        /// </summary>
         public static void Destroy(Object obj)
         {
-            Player.destroyed.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            Player.destroyed.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -17,13 +17,5 @@ namespace UnityEngine
         {
             return random.Next(minInclusive, maxExclusive);
         }
-
-        /// <summary>
-        /// The upper bound is kept.
-        /// </summary>
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
-        }
     }
 }
