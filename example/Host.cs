@@ -48,18 +48,20 @@ public static class Host
         {
             if (int.TryParse(word, out var number)) arguments.Add(number);
         }
+        var noHandler = "No active behaviour has a handler " + command.Trim();
+        if (words.Length == 0 || words.Length > 2 || arguments.Count != words.Length - 1) return noHandler;
         foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
         {
             var handler = behaviour.GetType()
                 .GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(m => words.Length == arguments.Count + 1 && m.Name == words[0] && arguments.Count < 2
-                    && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(arguments.Select(a => typeof(int))));
+                .FirstOrDefault(m => m.Name == words[0] && m.GetParameters().Length == arguments.Count
+                    && m.GetParameters().All(p => p.ParameterType == typeof(int)));
             if (handler == null) continue;
             handler.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments.ToArray(), null);
             Settle();
             return null;
         }
-        return "No active behaviour has a handler " + command.Trim();
+        return noHandler;
     }
 
     public static string Print()
