@@ -69,10 +69,10 @@ public float Position { get; private set; }
             // absorbs float drift.
             if (Mathf.Abs(targetPosition - Position) < 0.1f)
             {
-                // Subscribers run before StopMoving, so they still see the unwrapped, unrounded
-                // Position.
-                if (Stopped != null) Stopped(this);
+                // Subscribers run after StopMoving, so they see the settled figure and may turn
+                // the reel again.
                 StopMoving();
+                if (Stopped != null) Stopped(this);
             }
             else
             {

@@ -87,6 +87,20 @@ public class MachineTests
         Assert.Equal(expected, reel.GetFigure());
         Assert.InRange(reel.Position, 0, 9);
         Assert.Equal(reel.Position, Mathf.Round(reel.Position));
+
+        var seen = new List<int>();
+        Cylinder.StoppedHandler again = null;
+        again = r =>
+        {
+            seen.Add(r.GetFigure());
+            r.Stopped -= again;
+            r.Rotate(1);
+        };
+        reel.Stopped += again;
+        var stops = new[] { reel.SimulateRotation(2), reel.SimulateRotation(3) };
+        reel.Rotate(2);
+        Host.Settle();
+        Assert.Equal(stops, new[] { seen[0], reel.GetFigure() });
     }
 
     private static bool HoldGranted(Machine machine)
