@@ -14,13 +14,12 @@ public class Initialization : MonoBehaviour
         float targetaspect = 16.0f / 9.0f;
         // Height over width, so this compares against 16:9 portrait and only taller screens change
         // the camera.
-        float screenaspect = (float)Screen.height / (float)Screen.width;
+        float screenaspect = (float)Screen.height / Screen.width;
         if (screenaspect > targetaspect)
         {
             float sw = Screen.width * targetaspect;
             // Orthographic size scales with the excess height, keeping the 16:9 width visible.
-            float sh = Screen.height * 75 / sw;
-            gameCamera.orthographicSize = sh;
+            gameCamera.orthographicSize = Screen.height * 75 / sw;
         }
 
         Advertisement.Initialize("YOUR_GAME_ID", false);

@@ -169,7 +169,7 @@ public class Machine : MonoBehaviour
 
         if (Global.GamesPlayed >= 3)
         {
-            ShowOptions options = new UnityEngine.Advertisements.ShowOptions();
+            ShowOptions options = new ShowOptions();
             options.resultCallback = AdCallbackhandler;
             Advertisement.Show("rewardedVideo", options);
         }
@@ -232,8 +232,8 @@ public class Machine : MonoBehaviour
                 play.SetState(credits >= playCost ? MachineButtonState.Blink : MachineButtonState.Off);
                 SetSubgameButtons(MachineButtonState.Off, MachineButtonState.Off);
                 SetCollectGambleButtons(MachineButtonState.Off, MachineButtonState.Off);
-                infoTitle.text = Pad2((1).ToString() + " CREDIT");
-                infoCollectText.text = Pad2((1).ToString() + " PLAY");
+                infoTitle.text = Pad2("1 CREDIT");
+                infoCollectText.text = Pad2("1 PLAY");
                 infoLoseText.text = string.Empty;
                 infoWinText.text = string.Empty;
                 break;
@@ -292,7 +292,7 @@ public class Machine : MonoBehaviour
                 {
                     infoTitle.text = Pad2("\\/\\/\\/");
                 }
-                if ((random % 250 >= 125))
+                if (random % 250 >= 125)
                 {
                     infoCollectText.text = Pad2("/\\/\\/\\");
                 }
@@ -340,7 +340,7 @@ public class Machine : MonoBehaviour
                             lastState = MachineState.CashOptions;
                             // The option loop's pitch rises with the category. For example, index
                             // 3 gives 1 + 3/5 = 1.6.
-                            optionLoopSound.pitch = 1 + ((float)priceCategoryIndex / 5f);
+                            optionLoopSound.pitch = 1 + priceCategoryIndex / 5f;
                             optionLoopSound.Play();
                             canHold = false;
                             toCollect = category.cash;
@@ -452,7 +452,7 @@ public class Machine : MonoBehaviour
                 SetSubgameButtons(MachineButtonState.Off, MachineButtonState.Off);
                 SetCollectGambleButtons(MachineButtonState.Strobo, MachineButtonState.Off);
                 infoTitle.text = Pad2("COLLECTING CASH");
-                infoCollectText.text = Pad2(string.Empty + toCollect.ToString());
+                infoCollectText.text = Pad2(string.Empty + toCollect);
                 infoLoseText.text = string.Empty;
                 infoWinText.text = string.Empty;
                 if (effectTimer > 0)
@@ -492,7 +492,7 @@ public class Machine : MonoBehaviour
                         state == MachineState.WinnerOptions) && 
                         priceCategoryIndex < priceCategories.Length - 1)
                     {
-                        optionLoopSound.pitch = 1 + ((float)priceCategoryIndex / 5f);
+                        optionLoopSound.pitch = 1 + priceCategoryIndex / 5f;
                         optionLoopSound.Play();
                     }
                 }
