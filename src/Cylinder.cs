@@ -132,19 +132,19 @@ public float Position { get; private set; }
     {
         // Predicts the figure after rotating without moving the reel, e.g. Position 6, rotation 5,
         // 8 figures gives index 3.
-        int newtargetPosition = (int)Position + rotation;
+        int newTargetPosition = (int)Position + rotation;
 
-        while (newtargetPosition < 0)
+        while (newTargetPosition < 0)
         {
-            newtargetPosition += indices.Length;
+            newTargetPosition += indices.Length;
         }
 
-        while (newtargetPosition >= indices.Length)
+        while (newTargetPosition >= indices.Length)
         {
-            newtargetPosition -= indices.Length;
+            newTargetPosition -= indices.Length;
         }
 
-        return indices[newtargetPosition];
+        return indices[newTargetPosition];
     }
 
 }

@@ -170,14 +170,14 @@ public class Machine : MonoBehaviour
         if (Global.GamesPlayed >= 3)
         {
             ShowOptions options = new ShowOptions();
-            options.resultCallback = AdCallbackhandler;
+            options.resultCallback = AdCallbackHandler;
             Advertisement.Show("rewardedVideo", options);
         }
 
         initialized = true;
     }
 
-    private void AdCallbackhandler(ShowResult result)
+    private void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
@@ -283,8 +283,8 @@ public class Machine : MonoBehaviour
 
                 // The current millisecond alternates the zigzag pattern every 125 ms. The two
                 // fields are always in opposite phase.
-                int random = DateTime.Now.Millisecond;
-                if (random % 250 < 125)
+                int ms = DateTime.Now.Millisecond;
+                if (ms % 250 < 125)
                 {
                     infoTitle.text = Pad2("/\\/\\/\\");
                 }
@@ -292,7 +292,7 @@ public class Machine : MonoBehaviour
                 {
                     infoTitle.text = Pad2("\\/\\/\\/");
                 }
-                if (random % 250 >= 125)
+                if (ms % 250 >= 125)
                 {
                     infoCollectText.text = Pad2("/\\/\\/\\");
                 }
@@ -1008,10 +1008,10 @@ public class Machine : MonoBehaviour
         switch (state)
         {
             case MachineState.CashOptions:
-                bool blink = CheckGambleOdds();
+                bool winGamble = CheckGambleOdds();
                 optionLoopSound.Pause();
 
-                if (blink)
+                if (winGamble)
                 {
                     gambleWinSound.Play();
                     priceCategoryIndex++;
@@ -1059,11 +1059,11 @@ public class Machine : MonoBehaviour
                 
                 if (priceCategoryIndex < priceCategories.Length - 1)
                 {
-                    blink = CheckGambleOdds();
+                    winGamble = CheckGambleOdds();
 
                     optionLoopSound.Pause();
 
-                    if (blink)
+                    if (winGamble)
                     {
                         gambleWinSound.Play();
                         priceCategoryIndex++;
@@ -1107,11 +1107,11 @@ public class Machine : MonoBehaviour
 
                 if (priceCategoryIndex < priceCategories.Length - 1)
                 {
-                    blink = CheckGambleOdds();
+                    winGamble = CheckGambleOdds();
 
                     optionLoopSound.Pause();
 
-                    if (blink)
+                    if (winGamble)
                     {
                         gambleWinSound.Play();
                         priceCategoryIndex++;
